@@ -23,7 +23,7 @@ namespace UnityEngine
             Input.pressed = pressed;
             for (int i = 0; i < objects.Count; i++)
             {
-                foreach (MonoBehaviour behaviour in Behaviours(objects[i]).Where(b => !b.started).ToList())
+                foreach (MonoBehaviour behaviour in Behaviours(objects[i]).Where(b => !b.started))
                 {
                     behaviour.started = true;
                     Call(behaviour, "Start");
@@ -33,7 +33,7 @@ namespace UnityEngine
             {
                 foreach (GameObject gameObject in objects.ToList())
                 {
-                    foreach (MonoBehaviour behaviour in Behaviours(gameObject).Where(b => b.started).ToList())
+                    foreach (MonoBehaviour behaviour in Behaviours(gameObject).Where(b => b.started))
                     {
                         Call(behaviour, message);
                     }
