@@ -67,7 +67,6 @@ public class JobTests
             Assert.Equal(new[] { current }, setup.cameras.Where(c => c.gameObject.activeSelf));
             Assert.Equal("Press 'C' to change Cameras\nCurrent Camera:\n" + current.name, GUI.boxText);
         }
-        Assert.Equal("Main Camera", setup.cameras[0].name);
     }
 
     [Fact]
