@@ -128,11 +128,12 @@ namespace UnityEngine
             get => facing;
             set
             {
-                if (value.normalized == Vector3.zero)
+                Vector3 direction = value.normalized;
+                if (direction == Vector3.zero)
                 {
                     return;
                 }
-                facing = value.normalized;
+                facing = direction;
                 Vector3 right = Vector3.Cross(new Vector3(0, 1, 0), facing).normalized;
                 side = right == Vector3.zero ? side : right;
             }
