@@ -33,6 +33,8 @@ public class BubbleMovement : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        ultForce = Vector3.zero;
+
         // True while the bubble is inside the creator's x/z footprint (half its scale either side
         // of centre); height is not checked.
         if(transform.position.x < creator.transform.position.x + creator.transform.localScale.x / 2 && transform.position.x > creator.transform.position.x - creator.transform.localScale.x / 2 && transform.position.z < creator.transform.position.z + creator.transform.localScale.z / 2 && transform.position.z > creator.transform.position.z - creator.transform.localScale.z / 2)

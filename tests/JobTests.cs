@@ -166,9 +166,15 @@ public class JobTests
         Assert.All(bubbles, b => Assert.Same(machine, b.creator));
         float[] start = bubbles.Select(b => b.transform.position.y).ToArray();
         Run(30);
+        // Bubbles drift straight in x/z, so one inside the footprint now has been inside all along.
+        Vector3 centre = machine.transform.position, half = machine.transform.localScale / 2;
         for (int i = 0; i < bubbles.Count; i++)
         {
-            Assert.Equal(Math.Sign(start[i] - machine.transform.position.y), Math.Sign(bubbles[i].transform.position.y - start[i]));
+            Vector3 p = bubbles[i].transform.position;
+            if (Math.Abs(p.x - centre.x) < half.x && Math.Abs(p.z - centre.z) < half.z)
+            {
+                Assert.Equal(Math.Sign(start[i] - centre.y), Math.Sign(p.y - start[i]));
+            }
         }
         for (int frame = 0; frame < 600; frame++)
         {
@@ -189,6 +195,17 @@ public class JobTests
             Run(1);
             Assert.All(bubbles, b => Assert.True(b.transform.position.y > Terrain.activeTerrain.SampleHeight(b.transform.position) - 1, "starts again below the ground"));
         }
+
+        // Bubbles that rose inside the footprint are pulled down once outside it.
+        Program.BuildScene();
+        machine = GameObject.Find("Bubble Machine");
+        Run(10);
+        machine.transform.localScale = new Vector3(0, 4, 0);
+        Run(30);
+        bubbles = All<BubbleMovement>();
+        start = bubbles.Select(b => b.transform.position.y).ToArray();
+        Run(1);
+        Assert.All(bubbles.Select((b, i) => b.transform.position.y - start[i]), fall => Assert.True(fall < 0));
     }
 
     [Fact]
