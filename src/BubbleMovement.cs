@@ -106,9 +106,7 @@ public class BubbleMovement : MonoBehaviour
     private void ResetPosition()
     {
         xPos = Random.Range(creator.transform.position.x - creator.transform.localScale.x / 2, creator.transform.position.x + creator.transform.localScale.x / 2);
-        // Random.Range with min above max still returns a value between the two, so this works
-        // when the creator sits above 5.
-        yPos = Random.Range(creator.transform.position.y + creator.transform.localScale.y, 5);
+        yPos = Random.Range(creator.transform.position.y + creator.transform.localScale.y, creator.transform.position.y + creator.transform.localScale.y + 5);
         zPos = Random.Range(creator.transform.position.z - creator.transform.localScale.z / 2, creator.transform.position.z + creator.transform.localScale.z / 2);
         position = new Vector3(xPos, yPos, zPos);
         transform.position = position;
