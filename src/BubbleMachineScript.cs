@@ -31,8 +31,8 @@ public class BubbleMachineScript : MonoBehaviour
     {
         if(bubbles.Count < numberOfBubbles)
         {
-            // Bubbles added here never get creator assigned, unlike the ones made in Start.
             bubbles.Add(Instantiate(bubble));
+            bubbles[bubbles.Count - 1].GetComponent<BubbleMovement>().creator = gameObject;
         }
     }
 }
