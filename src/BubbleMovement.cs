@@ -87,8 +87,6 @@ public class BubbleMovement : MonoBehaviour
     // Flee method 
     public Vector3 Flee(Vector3 targetPos)
     {
-        Vector3 diff = targetPos - transform.position;
-
         Vector3 desired = position - targetPos;
         desired.Normalize();
         desired *= maxSpeed;

@@ -157,8 +157,7 @@ public class CrawlerMovement : MonoBehaviour
         //complete the stear function using a desired
         desiredDir.Normalize();
         desiredDir *= maxSpeed;
-        Vector3 steerAway = desiredDir;
-        return steerAway;
+        return desiredDir;
     }
 
     /// <summary>

@@ -182,8 +182,7 @@ public class FlockerMovement : MonoBehaviour
         //complete the stear function using a desired
         desiredDir.Normalize();
         desiredDir *= maxSpeed;
-        Vector3 steerAway = desiredDir;
-        return steerAway;
+        return desiredDir;
     }
 
     public bool OilCollision()
