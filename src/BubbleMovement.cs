@@ -76,7 +76,7 @@ public class BubbleMovement : MonoBehaviour
             ResetPosition();
         }
 
-        transform.position = new Vector3(position.x, position.y, position.z);
+        transform.position = position;
     }
 
     void ApplyForce(Vector3 force)

@@ -106,7 +106,7 @@ public class CrawlerMovement : MonoBehaviour
         acceleration = Vector3.zero;
 
 
-        transform.position = new Vector3(position.x, position.y, position.z);
+        transform.position = position;
     }
 
 

@@ -116,7 +116,7 @@ public class FlockerMovement : MonoBehaviour
         acceleration = Vector3.zero;
 
 
-        transform.position = new Vector3(position.x, position.y, position.z);
+        transform.position = position;
     }
 
 
