@@ -46,7 +46,7 @@ public class BubbleMovement : MonoBehaviour
         else
         {
             // Outside the footprint a constant downward pull is applied, before normalisation.
-            ultForce += new Vector3(0, -1, 0);
+            ultForce += Vector3.down;
         }
 
         Debug.DrawLine(transform.position, ((transform.forward * maxSpeed) + transform.position), Color.black);

@@ -17,6 +17,7 @@ namespace UnityEngine
         }
 
         public static Vector3 zero => new Vector3(0, 0, 0);
+        public static Vector3 down => new Vector3(0, -1, 0);
 
         public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
 
