@@ -3,14 +3,14 @@ using Xunit;
 
 public class SteeringTests
 {
-    const float Frame = JobTests.Frame;
+    const float Frame = SceneTests.Frame;
 
     [Fact]
     public void AvoidSteersSidewaysFromWhatIsAheadAndNearAndAvoidAndFleeIgnoreTheRest()
     {
         Program.BuildScene();
         Engine.Step(Frame);
-        FlockerMovement flocker = JobTests.All<FlockerMovement>()[0];
+        FlockerMovement flocker = SceneTests.All<FlockerMovement>()[0];
         flocker.transform.forward = new Vector3(0, 0, 1);
         Vector3 at = flocker.transform.position;
 
@@ -38,7 +38,7 @@ public class SteeringTests
     public void InsideAnOilPatchFlockersAndCrawlersMoveAtAThirdOfTheirSpeed()
     {
         Program.BuildScene();
-        JobTests.Run(5);
+        SceneTests.Run(5);
         Transform oil = GameObject.Find("StationaryOil").transform;
         CrawlerMovement crawler = GameObject.Find("Crawler").GetComponent<CrawlerMovement>();
         oil.position = crawler.transform.position + new Vector3(0, 0, oil.localScale.x / 2 - 0.1f);
@@ -46,7 +46,7 @@ public class SteeringTests
         oil.position = crawler.transform.position + new Vector3(0, 0, oil.localScale.x / 2 + 0.1f);
         Assert.False(crawler.OilCollision());
 
-        FlockerMovement flocker = JobTests.All<FlockerMovement>()[0];
+        FlockerMovement flocker = SceneTests.All<FlockerMovement>()[0];
         foreach ((Transform mover, float speed, float steer) in new[] {
             (crawler.transform, crawler.maxSpeed, crawler.maxForce / crawler.mass * Frame + 0.01f),
             (flocker.transform, flocker.maxSpeed, flocker.maxForce / flocker.mass * Frame + 0.01f) })
@@ -61,7 +61,7 @@ public class SteeringTests
     {
         Program.BuildScene();
         Engine.Step(Frame);
-        TargetMovement target = JobTests.All<TargetMovement>()[0];
+        TargetMovement target = SceneTests.All<TargetMovement>()[0];
         Transform flocker = target.flockers[0].transform;
         for (int frame = 0, pushed = 0; frame < 1200; frame++)
         {

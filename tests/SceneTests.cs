@@ -7,7 +7,7 @@ using Xunit;
 // The scene and the engine stand-in are static, as in Unity: the tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests
+public class SceneTests
 {
     internal const float Frame = 1 / 60f;
 
