@@ -21,7 +21,7 @@ public class SceneSetup : MonoBehaviour
     public float numberOfOil;
 
     public GameObject target;
-    private GameObject flockMovement;
+    private GameObject schoolTarget;
     private List<GameObject> flockAverage;
 
     public GameObject obstacle;
@@ -55,20 +55,20 @@ public class SceneSetup : MonoBehaviour
             xPos = Random.Range(Terrain.activeTerrain.transform.position.x, Terrain.activeTerrain.terrainData.size.x);
             zPos = Random.Range(Terrain.activeTerrain.transform.position.z, Terrain.activeTerrain.terrainData.size.z);
             yPos = Terrain.activeTerrain.SampleHeight(new Vector3(xPos, 0, zPos)) + Random.Range(0, 100);
-            flockMovement = Instantiate(target, new Vector3(xPos, yPos, zPos), Quaternion.identity);
-            schoolTargets.Add(flockMovement);
+            schoolTarget = Instantiate(target, new Vector3(xPos, yPos, zPos), Quaternion.identity);
+            schoolTargets.Add(schoolTarget);
             for (int j = 0; j < numberOfFlockers; j++)
             {
-                xPos = Random.Range(flockMovement.transform.position.x - 50, flockMovement.transform.position.x + 50);
-                zPos = Random.Range(flockMovement.transform.position.z - 50, flockMovement.transform.position.z + 50);
+                xPos = Random.Range(schoolTarget.transform.position.x - 50, schoolTarget.transform.position.x + 50);
+                zPos = Random.Range(schoolTarget.transform.position.z - 50, schoolTarget.transform.position.z + 50);
                 yPos = Terrain.activeTerrain.SampleHeight(new Vector3(xPos, 0, zPos)) + Random.Range(0, 100);
                 flockers.Add(Instantiate(flocker, new Vector3(xPos, yPos, zPos), Quaternion.identity));
                 
                 // The target's flockers list must be initialised on the prefab, as must each
                 // flocker's members list below.
-                flockMovement.GetComponent<TargetMovement>().flockers.Add(flockers[j]);
+                schoolTarget.GetComponent<TargetMovement>().flockers.Add(flockers[j]);
 
-                flockers[j].GetComponent<FlockerMovement>().target = flockMovement;
+                flockers[j].GetComponent<FlockerMovement>().target = schoolTarget;
             }
             schools.Add(flockers);
         }
